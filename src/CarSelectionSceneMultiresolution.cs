@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class CarSelectionSceneMultiresolution : MonoBehaviour
+{
+    private GUITexture texture1;
+    private GUITexture texture2;
+    // Use this for initialization
+    void Start()
+    {
+        Screen.orientation = ScreenOrientation.LandscapeRight;
+        this.texture1 = GameObject.FindGameObjectWithTag("bg1").guiTexture;
+        // The inset is centred on the GUITexture's position and sized to the whole screen, so the
+        // background fills any resolution.
+        Rect rect = new Rect(-(Screen.width / 2), -(Screen.height / 2), Screen.width, Screen.height);
+        this.texture1.pixelInset = rect;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
