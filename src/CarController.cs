@@ -219,6 +219,13 @@ public class CarController : MonoBehaviour
                     //Mouse Click
                     if (Input.GetMouseButtonDown(0))
                     {
+                        //Start Button Check
+                        if (hit.collider.gameObject == startButton && EngineStart)
+                        {
+                            EngineStart = false;
+                            StartTheCar = true;
+                            audio.PlayOneShot(Carignition);
+                        }
                         if (hit.collider.gameObject.name == "Break")
                         {
                             apply_brakes = true;
@@ -284,9 +291,14 @@ public class CarController : MonoBehaviour
                     {
                         if (currentTouch.phase == TouchPhase.Began)
                         {
+                            //Start Button Check
+                            if (hit.collider.gameObject == startButton && !StartTheCar)
+                            {
+                                EngineStart = false;
+                                StartTheCar = true;
+                                audio.PlayOneShot(Carignition);
+                            }
                             //Horn Button Check
-
-
                             if (hit.collider.gameObject == hornButton && StartTheCar)
                             {
                                 audio.PlayOneShot(hornSound);

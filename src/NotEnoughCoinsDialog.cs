@@ -1,0 +1,6 @@
+public class NotEnoughCoinsDialog : Dialog {
+
+	public void OnGUI() {
+		DrawBox("Not enough coins");
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class trailer : MonoBehaviour {
+
+	public static bool Race;
+}
