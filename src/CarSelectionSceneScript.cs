@@ -212,8 +212,8 @@ public class CarSelectionSceneScript : MonoBehaviour {
 		noCoinsDialog.NoCoins_Button_Morecoins_OnClick += NoCoins_Button_Morecoins_OnClick;
 		
 		notEnoughCashDialog = new NotEnoughCashDialog();
-		// The cash dialog's Ok reuses the Later handler, which hides noCoinsDialog rather than
-		// this dialog.
+		// The cash dialog's Ok reuses the Later handler, which hides noCoinsDialog; the cash
+		// dialog hides itself.
 		notEnoughCashDialog.NoCash_Button_Ok_OnClick += NoCoins_Button_Later_OnClick;
 		
 		notEnoughCoinsDialog = new NotEnoughCoinsDialog();
