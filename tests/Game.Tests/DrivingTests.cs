@@ -44,7 +44,7 @@ public class DrivingTests : Play
     }
 
     [Fact]
-    public void TouchesDriveWithSeveralFingers()
+    public void TouchesOnThePedalsDriveAndBrake()
     {
         Engine.SetPlatform(RuntimePlatform.Android);
         Gameplay();
