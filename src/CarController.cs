@@ -435,6 +435,8 @@ public class CarController : MonoBehaviour
                 GetCollider(1).brakeTorque = brake;
                 GetCollider(2).brakeTorque = brake;
                 GetCollider(3).brakeTorque = brake;
+                GetCollider(0).motorTorque = 0;
+                GetCollider(1).motorTorque = 0;
                 GetCollider(2).motorTorque = 0;
                 GetCollider(3).motorTorque = 0;
             }
@@ -504,12 +506,14 @@ public class CarController : MonoBehaviour
         brake = 0;
         apply_brakes = false;
         apply_gas = false;
-        // While paused, a fixed brake of 0.1 times the mass holds all four wheels and the rear
-        // motor torque is cleared.
+        // While paused, a fixed brake of 0.1 times the mass holds all four wheels and the motor
+        // torque is cleared.
         GetCollider(0).brakeTorque = rigidbody.mass * .1f;
         GetCollider(1).brakeTorque = rigidbody.mass * .1f;
         GetCollider(2).brakeTorque = rigidbody.mass * .1f;
         GetCollider(3).brakeTorque = rigidbody.mass * .1f;
+        GetCollider(0).motorTorque = 0;
+        GetCollider(1).motorTorque = 0;
         GetCollider(2).motorTorque = 0;
         GetCollider(3).motorTorque = 0;
     }

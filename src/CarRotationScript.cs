@@ -9,7 +9,7 @@ public class CarRotationScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-	// Turns one degree per frame, so the spin speed depends on the frame rate.
-	transform.Rotate(0,-1,0);
+	// Turns 60 degrees a second, whatever the frame rate.
+	transform.Rotate(0,-60 * Time.deltaTime,0);
 	}
 }

@@ -85,7 +85,7 @@ public class CarSelectionSceneScript : MonoBehaviour {
 		// than the previous match.
 		PlayerPrefs.SetString("checkCarUnlock_Name", "");
 		PlayerPrefs.SetInt("checkCarUnlock_Cash", 0);
-		PlayerPrefs.SetString("checkCarUnlock_Coins", "");
+		PlayerPrefs.SetInt("checkCarUnlock_Coins", 0);
 		// With cash 40000 and coins 0, index 2 fails on both cash and coins, index 1 passes, and
 		// the result is "bus2".
 		for(int j = 2; j > 0; j--){
@@ -321,9 +321,9 @@ public class CarSelectionSceneScript : MonoBehaviour {
 					time.reset();
 					
 					// The start width for the next animation is taken before the index changes, on
-					// a scale divided by 100 that differs from the targets above.
-					oldSteerValue = carSteerValues[currentIndex] * Utils.getX(bar_steering.width) / 100;
-					oldEngineValue = carEngineValues[currentIndex] * Utils.getX(bar_steering.width) / 100;
+					// the same scales as the targets above.
+					oldSteerValue = carSteerValues[currentIndex] * Utils.getX(bar_steering.width + 40) / 50;
+					oldEngineValue = carEngineValues[currentIndex] * Utils.getX(bar_steering.width + 50) / 100;
 					
 					previousIndex = currentIndex;
 					currentIndex++;
@@ -348,8 +348,8 @@ public class CarSelectionSceneScript : MonoBehaviour {
 					Play_ButtonClickSound();
 					
 					time.reset();
-					oldSteerValue = carSteerValues[currentIndex] * Utils.getX(bar_steering.width) / 100;
-					oldEngineValue = carEngineValues[currentIndex] * Utils.getX(bar_steering.width) / 100;					
+					oldSteerValue = carSteerValues[currentIndex] * Utils.getX(bar_steering.width + 40) / 50;
+					oldEngineValue = carEngineValues[currentIndex] * Utils.getX(bar_steering.width + 50) / 100;					
 					
 					previousIndex = currentIndex;
 					

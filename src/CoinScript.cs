@@ -75,7 +75,7 @@ public class CoinScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(IsRotate ){
-			transform.Rotate(0, rotationSpeed, 0);
+			transform.Rotate(0, rotationSpeed * 60 * Time.deltaTime, 0);
 		}
 		if(transform.localScale.x > 0 && rotationSpeed == 7f) {
 			// Shrinks by 0.009 per frame on each axis; with scale 1 that is about 112 frames

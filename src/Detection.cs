@@ -106,9 +106,10 @@ public class Detection : MonoBehaviour {
 			
 			if(rect1.width>0)
 				{
-					// The bar shrinks by a scaled 0.4 per OnGUI call, so filling time depends on
-					// how often OnGUI runs rather than on real time.
-					rect1.width -=Utils.getX(0.4f)   ;
+					// The bar shrinks by a scaled 24 a second, once a frame in the repaint pass,
+					// so it empties in about 4.8 seconds of holding.
+					if(Event.current.type == EventType.Repaint)
+					rect1.width -=Utils.getX(24f) * Time.deltaTime   ;
 
 					GUI.DrawTexture(new Rect(Screen.width / 2 - Utils.getX(116) / 2, Utils.getY(100), Utils.getX(116), Utils.getY(20)), loading1);
 					// Texture coordinates are cut in proportion to the remaining width so the fill
@@ -124,12 +125,14 @@ public class Detection : MonoBehaviour {
 							GamePlayScript.tempForTruck++;
 							
 							cars[GamePlayScript.Counter].name="parked";
-							// The counter stops at the last car so the rename below stays inside
-							// the array.
+							// The counter stops at the last car, which keeps its parked name; the
+							// next car takes the active name.
 							if(GamePlayScript.Counter<cars.Length-1)
+							{
 							GamePlayScript.Counter++;
-							Debug.Log(GamePlayScript.Counter);
 							cars[GamePlayScript.Counter].name="Car";
+							}
+							Debug.Log(GamePlayScript.Counter);
 							//Destroying the unnesecary plane
 								Destroy(transform.gameObject.GetComponent<CarController>());
 								// Assumes this object has at least three children.

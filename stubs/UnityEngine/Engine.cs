@@ -363,6 +363,15 @@ namespace UnityEngine
         }
     }
 
+    // OnGUI runs once a frame here, so every pass is the repaint pass.
+    public class Event
+    {
+        public static Event current = new Event();
+        public EventType type { get { return EventType.Repaint; } }
+    }
+
+    public enum EventType { Repaint }
+
     // Each call is written down as a GUI line; Button answers true in the frame where the mouse is
     // released inside its rect while enabled.
     public static class GUI

@@ -18,7 +18,7 @@ public class CarSelectionTests : Play
         Next();
         Assert.False(Bus(0).activeSelf);
         Assert.True(Bus(1).activeSelf);
-        Assert.True(Gui("texture bar (115, 438, 3"));
+        Assert.True(Gui("texture bar (115, 438, 7"));
         Assert.True(Gui("texture lock"));
         Prev();
         Assert.True(Bus(0).activeSelf);
