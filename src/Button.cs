@@ -13,7 +13,7 @@ private iTween.EaseType easeType;
 void Start () {
 	
 	Screen.orientation = ScreenOrientation.LandscapeRight;
-	render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+	render = gameObject.GetComponent<SpriteRenderer>();
 
 }
 

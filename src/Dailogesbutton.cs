@@ -11,7 +11,7 @@ public class Dailogesbutton : MonoBehaviour {
     void Start()
     {
         // Sprites are swapped through this renderer, so the object must carry a SpriteRenderer.
-        render = (SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+        render = gameObject.GetComponent<SpriteRenderer>();
     
     }
 
