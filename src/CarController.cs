@@ -44,7 +44,7 @@ public class CarController : MonoBehaviour
     public float totalRotation = 0.0f;
     private bool reachedMaxRotation = false;
     private bool isMouseUp = false;
-    private int platform;
+    private RuntimePlatform platform;
     private RaycastHit hitt;
     public int i;
     private RaycastHit hit;
@@ -89,7 +89,7 @@ public class CarController : MonoBehaviour
         isForwardGear = true;
         gear.transform.animation.Play("GearUpAnimation");
         apply_gas = false; apply_brakes = false;
-        platform = (int)Application.platform;
+        platform = Application.platform;
         carscript = (CarController)transform.GetComponent("CarController");
         flag = false;
         // The pedal and gear positions are rebuilt from the screen width in Start, so they stay a
@@ -100,16 +100,13 @@ public class CarController : MonoBehaviour
         // Only x is replaced; WorldToScreenPoint keeps z as the depth, so ScreenToWorldPoint
         // returns a point at the same distance from the camera.
         tempPos.x = Screen.width - Utils.getX(70);
-        Vector3 tempposi = Camera.main.ScreenToWorldPoint(tempPos);
-        gas.transform.position = tempposi;
+        gas.transform.position = Camera.main.ScreenToWorldPoint(tempPos);
         tempPos = Camera.main.WorldToScreenPoint(breakpad.transform.position);
         tempPos.x = Screen.width - Utils.getX(180);
-        tempposi = Camera.main.ScreenToWorldPoint(tempPos);
-        breakpad.transform.position = tempposi;
+        breakpad.transform.position = Camera.main.ScreenToWorldPoint(tempPos);
         tempPos = Camera.main.WorldToScreenPoint(GameObject.Find("gear").transform.position);
         tempPos.x = Screen.width - Utils.getX(80);
-        tempposi = Camera.main.ScreenToWorldPoint(tempPos);
-        GameObject.Find("gear").transform.position = tempposi;
+        GameObject.Find("gear").transform.position = Camera.main.ScreenToWorldPoint(tempPos);
         // hcamera stays null if no camera named "hcamera" is active, and Update would then throw
         // on ScreenPointToRay.
         for (int i = 0; i < Camera.allCameras.Length; i++)
@@ -181,9 +178,8 @@ public class CarController : MonoBehaviour
             int touchCount = Input.touchCount;
             if (touchCount == 0)
             {
-                // Platform values are compared as raw integers taken from Application.platform in
-                // Start.
-                if (platform == 11 || platform == 8)
+                // The platform is taken from Application.platform in Start.
+                if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer)
                 {
                     power = 0;
                     brake = 0;
@@ -194,7 +190,7 @@ public class CarController : MonoBehaviour
             touchDown = false;
             // With mouse input, holding Gas keeps the throttle on and releasing over a pedal
             // clears it.
-            if (platform == 0 || platform == 7)
+            if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor)
             {
                 ray = hcamera.ScreenPointToRay(Input.mousePosition);
                 if (Physics.Raycast(ray, out hit))
@@ -411,7 +407,7 @@ public class CarController : MonoBehaviour
             }//End of brake check
 
             // For example, 0.6 times an enginePower of 30 gives a motor torque of 18.
-            power = power * enginePower * 1;
+            power = power * enginePower;
 
             // When "steering" is 0 the steer field drives the wheels; otherwise device tilt does,
             // with x acceleration times 20 degrees, so about 1 g gives 20 degrees.
