@@ -41,7 +41,6 @@ public class Detection : MonoBehaviour {
 	void Start () {
 		Counter = 0;
 		carIsParked = false;
-		layerMask=layerMask;
 		startDetection = false;
 		start = Time.time;
 		
