@@ -74,7 +74,7 @@ void Update () {
 	}
 }
 
-IEnumerator wiatForlowerSloe()
+IEnumerator waitForLowerSlope()
 {
 
 yield return new WaitForSeconds(animation["backOpen"].length);
