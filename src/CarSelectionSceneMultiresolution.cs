@@ -8,11 +8,10 @@ public class CarSelectionSceneMultiresolution : MonoBehaviour
     void Start()
     {
         Screen.orientation = ScreenOrientation.LandscapeRight;
-        this.texture1 = GameObject.FindGameObjectWithTag("bg1").guiTexture;
+        texture1 = GameObject.FindGameObjectWithTag("bg1").guiTexture;
         // The inset is centred on the GUITexture's position and sized to the whole screen, so the
         // background fills any resolution.
-        Rect rect = new Rect(-(Screen.width / 2), -(Screen.height / 2), Screen.width, Screen.height);
-        this.texture1.pixelInset = rect;
+        texture1.pixelInset = new Rect(-(Screen.width / 2), -(Screen.height / 2), Screen.width, Screen.height);
     }
 
     // Update is called once per frame
