@@ -141,17 +141,17 @@ public class CarSelectionSceneScript : MonoBehaviour {
 		
 		currentIndex = previousIndex = 0;
 		// Cash pref
-		int val = 3;
+		int carCount = 3;
 		
 		// Sized to 3, so every index used with these tables, and cars.Length, must stay within
 		// 0..2.
-		cashValues = new int[val];
-		coinValues = new int[val];
-		carScoreValues = new int[val];
-		steerValues = new int[val];
-		engineValues = new int[val];
-		carSteerValues = new int[val];
-		carEngineValues = new int[val];
+		cashValues = new int[carCount];
+		coinValues = new int[carCount];
+		carScoreValues = new int[carCount];
+		steerValues = new int[carCount];
+		engineValues = new int[carCount];
+		carSteerValues = new int[carCount];
+		carEngineValues = new int[carCount];
 		totalCash = PlayerPrefs.GetInt("cash");
 		totalCoins = PlayerPrefs.GetInt("coins");
 		
